@@ -386,7 +386,7 @@ namespace Swift.OBSARIX.ListService.Data.Abstract
         /// <param name="oSqlParameters">SQL parameter objects to be
         /// passed to the input parameters of the procedure call.</param>
         protected virtual void Update
-            (string sProcedureName, SqlParameter[] oSqlParameters)
+            (string sProcedureName, params SqlParameter[] oSqlParameters)
         {
             DataObject.ExecuteNonQuery
                 (sProcedureName, oSqlParameters);
@@ -404,7 +404,7 @@ namespace Swift.OBSARIX.ListService.Data.Abstract
         /// <param name="oSqlParameters">SQL parameter objects to be
         /// passed to the input parameters of the procedure call.</param>
         protected virtual void Delete
-            (string sProcedureName, SqlParameter[] oSqlParameters)
+            (string sProcedureName, params SqlParameter[] oSqlParameters)
         {
             DataObject.ExecuteNonQuery
                 (sProcedureName, oSqlParameters);

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 
 using Swift.OBSARIX.ListService.Data.Abstract;
 
-using Swift.OBSARIX.ListService.Data.Geography;
 using Swift.OBSARIX.ListService.Data.Security;
 
 namespace Swift.OBSARIX.ListService.Data.ListService
