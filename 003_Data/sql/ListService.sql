@@ -3,6 +3,7 @@
 -- out when null, so they default to NULL) and the columns that Initialize(DataRow) reads.
 -- Text lookups ignore case, as SQL Server's default collation does. Loaded afresh each time.
 
+SET client_min_messages = warning;
 DROP SCHEMA IF EXISTS public CASCADE;
 CREATE SCHEMA public;
 
