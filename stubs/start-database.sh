@@ -5,7 +5,7 @@
 set -euo pipefail
 cd "$(dirname "$0")/.."
 : "${SQLSERVER_PORT:=1433}"
-export SQLSERVER_PORT SQLSERVER_POSTGRES="${SQLSERVER_POSTGRES:-Host=127.0.0.1;Username=obsarix;Password=obsarix;Database=obsarix}"
+export SQLSERVER_PORT
 
 pg_ctlcluster 15 main status >/dev/null || pg_ctlcluster 15 main start
 as_postgres() { runuser -u postgres -- psql -qtA -v ON_ERROR_STOP=1 "$@"; }
