@@ -645,6 +645,10 @@ namespace Swift.OBSARIX.ListService.Implementation
                         oResponse.ResponseCode = STATUS_SUCCESS;
                     }
                 }
+                else
+                {
+                    oResponse.ResponseCode = STATUS_INVALID_USER_ID;
+                }
             }
             catch (Exception oException)
             {
