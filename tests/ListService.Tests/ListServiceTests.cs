@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using Swift.OBSARIX.ListService.Data.ListService;
 using Swift.OBSARIX.ListService.Data.Security;
 using Xunit;
 using Service = Swift.OBSARIX.ListService.Implementation.ListService;
@@ -341,6 +342,19 @@ namespace Swift.OBSARIX.ListService.Tests
             Assert.Equal(new[] { sPerformanceId, sOther }, this.Performances(sUserId.ToUpper(), sListId.ToUpper()));
             this.oService.RemoveFromList(sUserId, sListId, sPerformanceId.ToUpper());
             Assert.Equal(new[] { sOther }, this.Performances(sUserId, sListId));
+        }
+
+        [Fact]
+        public void ListPerformances_SavesAnEntryReplacedThroughTheIndexer()
+        {
+            string sUserId = this.NewUser(), sReplaced = Unique("p"), sKept = Unique("p"), sNew = Unique("p");
+            string sListId = this.NewList(sUserId, "A", sReplaced, sKept);
+            List oList = List.ReadByCodeField(sListId).Single();
+
+            oList.ListPerformances[0] = new ListPerformance { Performance = new Performance { Code = sNew } };
+            oList.Update(false, true);
+
+            Assert.Equal(new[] { sKept, sNew }, this.Performances(sUserId, sListId));
         }
 
         [Fact]

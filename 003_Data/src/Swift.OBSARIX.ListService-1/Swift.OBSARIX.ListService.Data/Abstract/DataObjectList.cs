@@ -91,7 +91,10 @@ namespace Swift.OBSARIX.ListService.Data.Abstract
             }
             set
             {
+                this.Delete(this.oList[index]);
                 this.oList[index] = value;
+                this.Create(value);
+                this.bIsDirty = true;
             }
         }
 
@@ -219,6 +222,10 @@ namespace Swift.OBSARIX.ListService.Data.Abstract
 
         public bool Remove(T item)
         {
+            if (!this.oList.Contains(item))
+            {
+                return false;
+            }
             this.bIsDirty = true;
             this.Delete(item);
             return this.oList.Remove(item);
