@@ -188,9 +188,12 @@ namespace Swift.OBSARIX.ListService.Data.Abstract
             {
                 DataObjectTransaction oDataObjectTransaction;
 
-                return DataObject.oThreadDataObjectTransactions.TryGetValue
-                    (Thread.CurrentThread.ManagedThreadId,
-                    out oDataObjectTransaction) ? oDataObjectTransaction : null;
+                lock (DataObject.oThreadDataObjectTransactions)
+                {
+                    return DataObject.oThreadDataObjectTransactions.TryGetValue
+                        (Thread.CurrentThread.ManagedThreadId,
+                        out oDataObjectTransaction) ? oDataObjectTransaction : null;
+                }
             }
         }
 
@@ -639,10 +642,15 @@ namespace Swift.OBSARIX.ListService.Data.Abstract
             }
             else
             {
-                DataObject.oThreadDataObjectTransactions.Add
-                    (Thread.CurrentThread.ManagedThreadId,
-                    new DataObjectTransaction
-                    (DataObject.sConnectionString, Thread.CurrentThread));
+                oDataObjectTransaction = new DataObjectTransaction
+                    (DataObject.sConnectionString, Thread.CurrentThread);
+
+                lock (DataObject.oThreadDataObjectTransactions)
+                {
+                    DataObject.oThreadDataObjectTransactions.Add
+                        (Thread.CurrentThread.ManagedThreadId,
+                        oDataObjectTransaction);
+                }
             }
         }
 
@@ -664,8 +672,11 @@ namespace Swift.OBSARIX.ListService.Data.Abstract
 
                 if (oDataObjectTransaction.Count == 0)
                 {
-                    DataObject.oThreadDataObjectTransactions.Remove
-                        (Thread.CurrentThread.ManagedThreadId);
+                    lock (DataObject.oThreadDataObjectTransactions)
+                    {
+                        DataObject.oThreadDataObjectTransactions.Remove
+                            (Thread.CurrentThread.ManagedThreadId);
+                    }
                 }
             }
         }
@@ -688,8 +699,11 @@ namespace Swift.OBSARIX.ListService.Data.Abstract
 
                 if (oDataObjectTransaction.Count == 0)
                 {
-                    DataObject.oThreadDataObjectTransactions.Remove
-                        (Thread.CurrentThread.ManagedThreadId);
+                    lock (DataObject.oThreadDataObjectTransactions)
+                    {
+                        DataObject.oThreadDataObjectTransactions.Remove
+                            (Thread.CurrentThread.ManagedThreadId);
+                    }
                 }
             }
         }
@@ -873,16 +887,21 @@ namespace Swift.OBSARIX.ListService.Data.Abstract
         {
             DataObject.oDataQualifierLock.AcquireReaderLock(Timeout.Infinite);
 
-            foreach (IDataQualifier oDataQualifier in
-                DataObject.oDataQualifiers)
+            try
             {
-                oQualificationDataObject = oDataQualifier.QualifyObject
-                    (oQualificationDataObject,
-                    sProcedureName,
-                    oSqlParameters);
+                foreach (IDataQualifier oDataQualifier in
+                    DataObject.oDataQualifiers)
+                {
+                    oQualificationDataObject = oDataQualifier.QualifyObject
+                        (oQualificationDataObject,
+                        sProcedureName,
+                        oSqlParameters);
+                }
             }
-
-            DataObject.oDataQualifierLock.ReleaseReaderLock();
+            finally
+            {
+                DataObject.oDataQualifierLock.ReleaseReaderLock();
+            }
 
             return oQualificationDataObject;
         }
@@ -900,16 +919,21 @@ namespace Swift.OBSARIX.ListService.Data.Abstract
         {
             DataObject.oDataQualifierLock.AcquireReaderLock(Timeout.Infinite);
 
-            foreach (IDataQualifier oDataQualifier in
-                DataObject.oDataQualifiers)
+            try
             {
-                oQualificationDataObjects = oDataQualifier.QualifyObjects
-                    (oQualificationDataObjects,
-                    sProcedureName,
-                    oSqlParameters);
+                foreach (IDataQualifier oDataQualifier in
+                    DataObject.oDataQualifiers)
+                {
+                    oQualificationDataObjects = oDataQualifier.QualifyObjects
+                        (oQualificationDataObjects,
+                        sProcedureName,
+                        oSqlParameters);
+                }
             }
-
-            DataObject.oDataQualifierLock.ReleaseReaderLock();
+            finally
+            {
+                DataObject.oDataQualifierLock.ReleaseReaderLock();
+            }
 
             return oQualificationDataObjects;
         }

@@ -15,7 +15,8 @@ namespace Swift.OBSARIX.ListService.Data.Abstract
 
         /// <summary>
         /// The <see cref="oSqlTransactions"/> property is a stack of SQL Server
-        /// transactions used to support nesting.
+        /// transactions used to support nesting: the connection's one
+        /// transaction, once for each nested level.
         /// </summary>
         private Stack<SqlTransaction> oSqlTransactions;
 
@@ -110,15 +111,24 @@ namespace Swift.OBSARIX.ListService.Data.Abstract
 
         /// <summary>
         /// The <see cref="Begin"/> method creates an additional (nested)
-        /// SQL Server transaction.
+        /// level: the SQL Server transaction, or a save point within it,
+        /// since a connection does not support parallel transactions.
         /// </summary>
         public void Begin()
         {
             if (this.oConnection != null &&
                 this.oConnection.State == ConnectionState.Open)
             {
-                SqlTransaction oSqlTransaction =
-                    this.oConnection.BeginTransaction();
+                SqlTransaction oSqlTransaction = this.PeekTransaction;
+
+                if (oSqlTransaction != null)
+                {
+                    oSqlTransaction.Save("Nested" + this.oSqlTransactions.Count);
+                }
+                else
+                {
+                    oSqlTransaction = this.oConnection.BeginTransaction();
+                }
 
                 this.oSqlTransactions.Push(oSqlTransaction);
             }
@@ -126,14 +136,16 @@ namespace Swift.OBSARIX.ListService.Data.Abstract
 
         /// <summary>
         /// The <see cref="Commit"/> method commits changes that have been made
-        /// by the top nested level SQL transaction, closing the connection
-        /// once no transactions remain.
+        /// by the top nested level SQL transaction (a nested level leaves them
+        /// to the level below), closing the connection once no transactions
+        /// remain.
         /// </summary>
         public void Commit()
         {
             SqlTransaction oSqlTransaction;
 
-            if ((oSqlTransaction = this.PopTransaction) != null)
+            if ((oSqlTransaction = this.PopTransaction) != null &&
+                this.oSqlTransactions.Count == 0)
             {
                 oSqlTransaction.Commit();
             }
@@ -155,7 +167,14 @@ namespace Swift.OBSARIX.ListService.Data.Abstract
 
             if ((oSqlTransaction = this.PopTransaction) != null)
             {
-                oSqlTransaction.Rollback();
+                if (this.oSqlTransactions.Count > 0)
+                {
+                    oSqlTransaction.Rollback("Nested" + this.oSqlTransactions.Count);
+                }
+                else
+                {
+                    oSqlTransaction.Rollback();
+                }
             }
 
             if (this.oSqlTransactions.Count == 0)
