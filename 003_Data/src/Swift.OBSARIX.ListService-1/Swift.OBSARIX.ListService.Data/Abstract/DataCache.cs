@@ -192,8 +192,17 @@ namespace Swift.OBSARIX.ListService.Data.Abstract
 
             oFile = new FileInfo(sFileName);
             oStream = (Stream)oFile.Open(FileMode.Create);
-            oBinaryFormatter = new BinaryFormatter();
-            oBinaryFormatter.Serialize(oStream, oDataObject);
+            try
+            {
+                oBinaryFormatter = new BinaryFormatter();
+                oBinaryFormatter.Serialize(oStream, oDataObject);
+            }
+            catch (Exception)
+            {
+                oStream.Close();
+                oFile.Delete();
+                throw;
+            }
             oStream.Close();
 
             return sFileName;
@@ -453,15 +462,19 @@ namespace Swift.OBSARIX.ListService.Data.Abstract
 
                 lock (oSyncRoot)
                 {
-                    // Move to the front of the key list
-                    oHashKeys.Remove(sKey);
-                    oHashKeys.Insert(0, sKey);
+                    // Move to the front of the key list, unless it has been cleared meanwhile
+                    if (oHashtable.Contains(sKey))
+                    {
+                        oHashKeys.Remove(sKey);
+                        oHashKeys.Insert(0, sKey);
+                    }
                 }
 
                 if (oDataObject == null)
                 {
                     lock (oSyncRoot)
                     {
+                        IUnSerializeDataObject(oHashObject as String);
                         oHashtable.Remove(sKey);
                         oExpirationTable.Remove(sKey);
                         oHashKeys.Remove(sKey);
@@ -538,6 +551,10 @@ namespace Swift.OBSARIX.ListService.Data.Abstract
                         oHashtable.Add(sKey, oCacheObject);
                         oExpirationTable.Add(sKey, System.DateTime.Now.Add(oExpireTime));
                         oHashKeys.Insert(0, sKey);
+                    }
+                    else
+                    {
+                        IUnSerializeDataObject(oCacheObject as String);
                     }
                 }
             }
