@@ -412,22 +412,28 @@ namespace Swift.OBSARIX.ListService.Data.Security
             if (this._bIsCreating == false)
             {
                 this._bIsCreating = true;
-                if (this.oList != null)
+                try
                 {
-                    this.oList  = (Swift.OBSARIX.ListService.Data.ListService.List)this.oList.CreateOrUpdate(false, true);
-                    this.iListId = this.oList.ListId;
+                    if (this.oList != null)
+                    {
+                        this.oList  = (Swift.OBSARIX.ListService.Data.ListService.List)this.oList.CreateOrUpdate(false, true);
+                        this.iListId = this.oList.ListId;
+                    }
+                    oInvitation = CreateInvitation(this.Inviter, this.Name, this.EMail, this.Code, this.Message, this.List, this.ClaimedPerson);
+                    this.Initialize(oInvitation);
+                    if (this.oClaimedPerson != null)
+                    {
+                        this.oClaimedPerson  = (Person)this.oClaimedPerson.CreateOrUpdate(false, true);
+                        this.iClaimedPersonId = this.oClaimedPerson.PersonId;
+                        this.bIsClaimedPersonIdNull=false;
+                    }
+                    this.UpdateEntity();
+                    this._bIsDirty=false;
                 }
-                oInvitation = CreateInvitation(this.Inviter, this.Name, this.EMail, this.Code, this.Message, this.List, this.ClaimedPerson);
-                this.Initialize(oInvitation);
-                if (this.oClaimedPerson != null)
+                finally
                 {
-                    this.oClaimedPerson  = (Person)this.oClaimedPerson.CreateOrUpdate(false, true);
-                    this.iClaimedPersonId = this.oClaimedPerson.PersonId;
-                    this.bIsClaimedPersonIdNull=false;
+                    this._bIsCreating = false;
                 }
-                this.UpdateEntity();
-                this._bIsDirty=false;
-                this._bIsCreating = false;
             }
             return this;
         }

@@ -157,25 +157,30 @@ namespace Swift.OBSARIX.ListService.Data.ListService
       {
         _bIsCreating = true;
 
-        if (oList != null)
+        try
         {
-          oList = (List)oList.CreateOrUpdate(false, true);
-          iListId = oList.ListId;
+          if (oList != null)
+          {
+            oList = (List)oList.CreateOrUpdate(false, true);
+            iListId = oList.ListId;
+          }
+          Initialize((DataObject)CreateComment(Name, Text, Person, List));
+          if (oPerson != null)
+          {
+            oPerson = (Person)oPerson.CreateOrUpdate(false, true);
+            iPersonId = oPerson.PersonId;
+            bIsPersonIdNull = false;
+          }
+
+
+          UpdateEntity();
+
+          _bIsDirty = false;
         }
-        Initialize((DataObject)CreateComment(Name, Text, Person, List));
-        if (oPerson != null)
+        finally
         {
-          oPerson = (Person)oPerson.CreateOrUpdate(false, true);
-          iPersonId = oPerson.PersonId;
-          bIsPersonIdNull = false;
+          _bIsCreating = false;
         }
-
-
-        UpdateEntity();
-
-        _bIsDirty = false;
-
-        _bIsCreating = false;
       }
       return this;
     }

@@ -220,23 +220,29 @@ namespace Swift.OBSARIX.ListService.Data.ListService
 			{
 				_bIsCreating = true;
 
-				if (oList != null)
+				try
 				{
-					oList = (List)oList.CreateOrUpdate(false, true);
-					iListId = oList.ListId;
-				}
+					if (oList != null)
+					{
+						oList = (List)oList.CreateOrUpdate(false, true);
+						iListId = oList.ListId;
+					}
 
-				if (oPerformance != null)
+					if (oPerformance != null)
+					{
+						oPerformance = (Performance)oPerformance.CreateOrUpdate(false, true);
+						iPerformanceId = oPerformance.PerformanceId;
+					}
+
+					ListPerformance	oListPerformance = CreateListPerformance(List, Performance);
+					Initialize(oListPerformance);
+
+					_bIsDirty = false;
+				}
+				finally
 				{
-					oPerformance = (Performance)oPerformance.CreateOrUpdate(false, true);
-					iPerformanceId = oPerformance.PerformanceId;
+					_bIsCreating = false;
 				}
-
-				ListPerformance	oListPerformance = CreateListPerformance(List, Performance);
-				Initialize(oListPerformance);
-
-				_bIsDirty = false;
-				_bIsCreating = false;
 			}
 
 			return this;

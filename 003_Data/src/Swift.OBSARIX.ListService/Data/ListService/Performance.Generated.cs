@@ -191,27 +191,33 @@ namespace Swift.OBSARIX.ListService.Data.ListService
 			{
 				_bIsCreating = true;
 
-				Performance	oPerformance = CreatePerformance(Code);
-				Initialize(oPerformance);
-
-				if (oListPerformances != null && oListPerformances.IsDirty)
+				try
 				{
+					Performance	oPerformance = CreatePerformance(Code);
+					Initialize(oPerformance);
 
-					foreach (ListPerformance oItemListPerformance in 
-						oListPerformances)
+					if (oListPerformances != null && oListPerformances.IsDirty)
 					{
-						oItemListPerformance.Performance = oPerformance;
+
+						foreach (ListPerformance oItemListPerformance in 
+							oListPerformances)
+						{
+							oItemListPerformance.Performance = oPerformance;
+						}
+
+						foreach (ListPerformance oItemListPerformance in 
+							oListPerformances)
+						{
+							oItemListPerformance.CreateOrUpdate();
+						}
 					}
-	
-					foreach (ListPerformance oItemListPerformance in 
-						oListPerformances)
-					{
-						oItemListPerformance.CreateOrUpdate();
-					}
+
+					_bIsDirty = false;
 				}
-
-				_bIsDirty = false;
-				_bIsCreating = false;
+				finally
+				{
+					_bIsCreating = false;
+				}
 			}
 
 			return this;

@@ -160,53 +160,56 @@ namespace Swift.OBSARIX.ListService.Data.ListService {
         public List CreateList() {
                 if (!_bIsCreating) {
                         this._bIsCreating = true;
-                        
-                        //create object to reference
-                        if (oOwnerPerson != null) {
-                        oOwnerPerson = (Swift.OBSARIX.ListService.Data.Security.Person)oOwnerPerson.CreateOrUpdate(false, true);
-                        iOwnerPersonId = oOwnerPerson.PersonId;
+
+                        try {
+                                //create object to reference
+                                if (oOwnerPerson != null) {
+                                oOwnerPerson = (Swift.OBSARIX.ListService.Data.Security.Person)oOwnerPerson.CreateOrUpdate(false, true);
+                                iOwnerPersonId = oOwnerPerson.PersonId;
+                                }
+
+
+                                List oList = CreateList(Name, Code, IsCart, LastAccessDate, OwnerPerson);
+
+                                Initialize(oList);
+
+                                //set update
+                                if (oListPerformances != null && oListPerformances.IsDirty) {
+                                foreach (ListPerformance oListPerformance in oListPerformances) {
+                                oListPerformance.List = oList;
+                                }
+
+                                foreach (ListPerformance oListPerformance in oListPerformances) {
+                                        oListPerformance.CreateOrUpdate();
+                                        }
+                                        }
+
+                        if (oComments != null && oComments.IsDirty) {
+                                foreach (Comment oComment in oComments) {
+                                oComment.List = oList;
+                                }
+
+                                foreach (Comment oComment in oComments) {
+                                        oComment.CreateOrUpdate();
+                                        }
+                                        }
+
+                        if (oInvitations != null && oInvitations.IsDirty) {
+                                foreach (Swift.OBSARIX.ListService.Data.Security.Invitation oInvitation in oInvitations) {
+                                oInvitation.List = oList;
+                                }
+
+                                foreach (Swift.OBSARIX.ListService.Data.Security.Invitation oInvitation in oInvitations) {
+                                        oInvitation.CreateOrUpdate();
+                                        }
+                                        }
+
+
+
+                                this._bIsDirty = false;
+                        } finally {
+                                this._bIsCreating = false;
                         }
-                        
-
-                        List oList = CreateList(Name, Code, IsCart, LastAccessDate, OwnerPerson);
-        
-                        Initialize(oList);
-
-                        //set update
-                        if (oListPerformances != null && oListPerformances.IsDirty) {
-                        foreach (ListPerformance oListPerformance in oListPerformances) {
-                        oListPerformance.List = oList;
-                        }
-
-                        foreach (ListPerformance oListPerformance in oListPerformances) {
-                                oListPerformance.CreateOrUpdate();
-                                }
-                                }
-
-                if (oComments != null && oComments.IsDirty) {
-                        foreach (Comment oComment in oComments) {
-                        oComment.List = oList;
-                        }
-
-                        foreach (Comment oComment in oComments) {
-                                oComment.CreateOrUpdate();
-                                }
-                                }
-
-                if (oInvitations != null && oInvitations.IsDirty) {
-                        foreach (Swift.OBSARIX.ListService.Data.Security.Invitation oInvitation in oInvitations) {
-                        oInvitation.List = oList;
-                        }
-
-                        foreach (Swift.OBSARIX.ListService.Data.Security.Invitation oInvitation in oInvitations) {
-                                oInvitation.CreateOrUpdate();
-                                }
-                                }
-
-
-
-                        this._bIsDirty = false;
-                        this._bIsCreating = false;
                         }
 
                 return this;

@@ -193,49 +193,54 @@ namespace Swift.OBSARIX.ListService.Data.Security
 			{
 				this._bIsCreating = true;
 
-				// create in the underlying database
-				oPerson = CreatePerson(this.Code, this.IsSession,
-										this.LastAccessDate);
-				this.Initialize(oPerson);
-
-				// process child collections that are new and remove deleted ones
-
-				if (this.oOwnerLists != null && this.oOwnerLists.IsDirty)
+				try
 				{
-					// set the parent
-					foreach (List oList in this.oOwnerLists)
-						oList.OwnerPerson = oPerson;
+					// create in the underlying database
+					oPerson = CreatePerson(this.Code, this.IsSession,
+											this.LastAccessDate);
+					this.Initialize(oPerson);
 
-					// create all valid items in the collection
-					foreach (List oList in this.oOwnerLists)
-						oList.CreateOrUpdate();
+					// process child collections that are new and remove deleted ones
+
+					if (this.oOwnerLists != null && this.oOwnerLists.IsDirty)
+					{
+						// set the parent
+						foreach (List oList in this.oOwnerLists)
+							oList.OwnerPerson = oPerson;
+
+						// create all valid items in the collection
+						foreach (List oList in this.oOwnerLists)
+							oList.CreateOrUpdate();
+					}
+
+					if (this.oComments != null && this.oComments.IsDirty)
+					{
+						// set the parent
+						foreach (Comment oComment in this.oComments)
+							oComment.Person = oPerson;
+
+						// create all valid items in the collection
+						foreach (Comment oComment in this.oComments)
+							oComment.CreateOrUpdate();
+					}
+
+					if (this.oClaimedInvitations != null && this.oClaimedInvitations.IsDirty)
+					{
+						// set the parent
+						foreach (Invitation oInvitation in this.oClaimedInvitations)
+							oInvitation.ClaimedPerson = oPerson;
+
+						// create all valid items in the collection
+						foreach (Invitation oInvitation in this.oClaimedInvitations)
+							oInvitation.CreateOrUpdate();
+					}
+
+					this._bIsDirty = false;
 				}
-
-				if (this.oComments != null && this.oComments.IsDirty)
+				finally
 				{
-					// set the parent
-					foreach (Comment oComment in this.oComments)
-						oComment.Person = oPerson;
-
-					// create all valid items in the collection
-					foreach (Comment oComment in this.oComments)
-						oComment.CreateOrUpdate();
+					this._bIsCreating = false;
 				}
-
-				if (this.oClaimedInvitations != null && this.oClaimedInvitations.IsDirty)
-				{
-					// set the parent
-					foreach (Invitation oInvitation in this.oClaimedInvitations)
-						oInvitation.ClaimedPerson = oPerson;
-
-					// create all valid items in the collection
-					foreach (Invitation oInvitation in this.oClaimedInvitations)
-						oInvitation.CreateOrUpdate();
-				}
-
-				this._bIsDirty = false;
-
-				this._bIsCreating = false;
 			}
 
 			return this;
