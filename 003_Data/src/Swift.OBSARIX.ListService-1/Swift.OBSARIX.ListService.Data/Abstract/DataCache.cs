@@ -472,13 +472,7 @@ namespace Swift.OBSARIX.ListService.Data.Abstract
 
                 if (oDataObject == null)
                 {
-                    lock (oSyncRoot)
-                    {
-                        IUnSerializeDataObject(oHashObject as String);
-                        oHashtable.Remove(sKey);
-                        oExpirationTable.Remove(sKey);
-                        oHashKeys.Remove(sKey);
-                    }
+                    IClearCachedDataObject(sKey);
                 }
                 return oDataObject;
             }
