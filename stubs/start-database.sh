@@ -13,7 +13,7 @@ as_postgres() { runuser -u postgres -- psql -qtA -v ON_ERROR_STOP=1 "$@"; }
     as_postgres -c "CREATE ROLE obsarix LOGIN PASSWORD 'obsarix'"
 [ "$(as_postgres -c "SELECT 1 FROM pg_database WHERE datname = 'obsarix'")" = 1 ] ||
     as_postgres -c "CREATE DATABASE obsarix OWNER obsarix"
-PGPASSWORD=obsarix psql -q -h 127.0.0.1 -U obsarix -d obsarix -v ON_ERROR_STOP=1 -f 003_Data/sql/ListService.sql
+PGPASSWORD=obsarix psql -q -h 127.0.0.1 -U obsarix -d obsarix -v ON_ERROR_STOP=1 -f src/Swift.OBSARIX.ListService.Data/sql/ListService.sql
 
 [ -f stubs/SqlServer/.pid ] && kill "$(cat stubs/SqlServer/.pid)" 2>/dev/null && sleep 1
 dotnet build -nologo -v q stubs/SqlServer/SqlServer.csproj
