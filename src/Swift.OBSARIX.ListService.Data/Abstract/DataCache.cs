@@ -191,7 +191,7 @@ namespace Swift.OBSARIX.ListService.Data.Abstract
             String sFileName = sCacheRoot + "\\" + sGuid + ".dat";
 
             oFile = new FileInfo(sFileName);
-            oStream = (Stream)oFile.Open(FileMode.Create);
+            oStream = oFile.Open(FileMode.Create);
             try
             {
                 oBinaryFormatter = new BinaryFormatter();
@@ -272,7 +272,7 @@ namespace Swift.OBSARIX.ListService.Data.Abstract
                 oFile = new FileInfo(sFileName);
                 try
                 {
-                    oStream = (Stream)oFile.Open(FileMode.Open);
+                    oStream = oFile.Open(FileMode.Open);
                     oBinaryFormatter = new BinaryFormatter();
                     oReturn = oBinaryFormatter.Deserialize(oStream);
                 }

@@ -496,7 +496,7 @@ namespace Swift.OBSARIX.ListService.Data.Abstract
         {
             return new SqlParameter(sIdentifier, DbType.Object)
             {
-                Value = oValue != null ? oValue : (object)DBNull.Value
+                Value = oValue != null ? oValue : DBNull.Value
             };
         }
 

@@ -164,7 +164,7 @@ namespace Swift.OBSARIX.ListService.Data.ListService
             oList = (List)oList.CreateOrUpdate(false, true);
             iListId = oList.ListId;
           }
-          Initialize((DataObject)CreateComment(Name, Text, Person, List));
+          Initialize(CreateComment(Name, Text, Person, List));
           if (oPerson != null)
           {
             oPerson = (Person)oPerson.CreateOrUpdate(false, true);

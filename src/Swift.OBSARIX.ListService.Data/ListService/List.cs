@@ -145,7 +145,7 @@ namespace Swift.OBSARIX.ListService.Data.ListService {
         
         public override DataObject CreateOrUpdate(bool bForceUpdate, bool bDeepUpdate) {
                 if (iListId == 0) {
-                        return (List)Create();
+                        return Create();
                 } else
                 {
                         Update(bForceUpdate, bDeepUpdate);

@@ -370,7 +370,7 @@ namespace Swift.OBSARIX.ListService.Data.ListService
 		///	the ListPerformance sets the _bIsDirty flag to false and iListPerformanceId 
 		///	to specified input parameter.
 		/// </summary>
-		public static new ListPerformance ReadById(int iListPerformanceId)
+		public static ListPerformance ReadById(int iListPerformanceId)
 		{
 			return ReadObject< ListPerformance >("lsListServiceListPerformanceGetByListPerformanceId",
 				new SqlParameter[] {

@@ -359,7 +359,7 @@ namespace Swift.OBSARIX.ListService.Data.ListService
 		///	the Performance sets the _bIsDirty flag to false and iPerformanceId 
 		///	to specified input parameter.
 		/// </summary>
-		public static new Performance ReadById(int iPerformanceId)
+		public static Performance ReadById(int iPerformanceId)
 		{
 			return ReadObject< Performance >("lsListServicePerformanceGetByPerformanceId",
 				new SqlParameter[] {
